@@ -60,7 +60,7 @@ namespace Facebook.Unity
         public static bool FailNextLogin;
 
         /// <summary>Stand-in only: the answer of the next share, instead of a posted one.</summary>
-        public static Result NextShareResult;
+        public static IShareResult NextShareResult;
 
         public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null)
         {
@@ -95,7 +95,7 @@ namespace Facebook.Unity
         {
             Dialog(() =>
             {
-                Result result = NextShareResult ?? new Result { RawResult = "{\"postId\":\"" + Guid.NewGuid().ToString("N") + "\"}" };
+                IShareResult result = NextShareResult ?? new Result { RawResult = "{\"postId\":\"" + Guid.NewGuid().ToString("N") + "\"}" };
                 NextShareResult = null;
                 Console.WriteLine("[facebook] share " + contentURL + "\n  " + contentTitle + "\n  " + contentDescription);
                 callback(result);
