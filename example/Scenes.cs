@@ -265,13 +265,17 @@ public static class Scenes
         Slider slider = go != null ? go.GetComponent<Slider>() : null;
         Toggle toggle = go != null ? go.GetComponent<Toggle>() : null;
         InputField field = go != null ? go.GetComponent<InputField>() : null;
-        if (slider != null && !slider.interactable) Console.WriteLine(name + " is locked");
-        if (slider != null && slider.interactable) slider.value = Number(value);
+        if (slider != null && !slider.interactable)
+        {
+            Console.WriteLine(name + " is locked");
+            return;
+        }
+        if (slider != null) slider.value = Number(value);
         else if (toggle != null) toggle.isOn = value == "on" || value == "true";
         else if (field != null) field.text = value;
         else
         {
-            if (slider == null) Console.WriteLine("no control " + name + " to set");
+            Console.WriteLine("no control " + name + " to set");
             return;
         }
         if (wired.ContainsKey(name)) wired[name]();
