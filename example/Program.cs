@@ -9,6 +9,7 @@ public static class Program
     public static void Main()
     {
         Scenes.Register();
+        PlayerPrefs.UseFile(System.IO.Path.Combine(AppContext.BaseDirectory, "prefs.txt"));
         SceneManager.LoadScene(0);
         Engine.Frame();
         Engine.Broadcast("OnApplicationFocus", true);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -98,13 +99,24 @@ public class MenuTests
     }
 
     [Fact]
-    public void M6_QuitStopsTheMusicAndSaves()
+    public void M6_QuitStopsTheMusicAndSavesForTheNextLaunch()
     {
-        Launch();
-        Do("click Quit");
-        Assert.False(Find<AudioSource>("BgMusic").isPlaying);
-        Assert.True(Application.hasQuit);
-        Assert.Equal("Player", PlayerPrefs.GetString("name"));
+        string file = Path.GetTempFileName();
+        try
+        {
+            Launch(() => PlayerPrefs.UseFile(file));
+            Do("click Settings", "set Name Ana", "click OptionsOK", "click Play", "wait 17", "load 0", "click Quit");
+            Assert.False(Find<AudioSource>("BgMusic").isPlaying);
+            Assert.True(Application.hasQuit);
+            string miles = Find<Text>("Mileage").text;
+            Assert.NotEqual("So far you have traveled 0.00 miles", miles);
+
+            Launch(() => PlayerPrefs.UseFile(file));
+            Assert.Equal(miles, Find<Text>("Mileage").text);
+            Do("click Settings");
+            Assert.Equal("Ana", Find<InputField>("Name").text);
+        }
+        finally { File.Delete(file); }
     }
 
     [Fact]

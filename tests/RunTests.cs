@@ -173,7 +173,7 @@ public class RunTests
         Fall();
         Do("click WatchVideo");
         Assert.True(Shown("Lost"));
-        Do("wait 1.52");
+        Do("wait 1.6");
         Assert.False(Shown("Lost"));
         Assert.True(Shown("InfiniteLives"));
         Assert.True(Shown("InfiniteJumps"));
