@@ -79,6 +79,10 @@ public class Admanager : MonoBehaviour
     }
     private void HandleInterstitialAdClosed(object sender, EventArgs args)
     {
+        // A shown interstitial cannot load again, so a new one takes its place.
+        this.interstitialView.Destroy();
+        this.interstitialView = new InterstitialAd(interstitialAdCA);
+        this.interstitialView.OnAdClosed += HandleInterstitialAdClosed;
         this.requestNewInterstitial();
     }
 

@@ -121,7 +121,7 @@ public class FBManager : MonoBehaviour
 			Share();
 		} else
 		{
-			Manager.instanca.doNotify("Login was not successful", new Color(150f, 0f, 0f, 237f) );
+			Manager.instanca.doNotify("Login was not successful", new Color(150f / 255f, 0f, 0f, 237f / 255f) );
 		}
 	}
 
@@ -157,24 +157,24 @@ public class FBManager : MonoBehaviour
 
 	protected void HandleResult(IShareResult result) {
 		if (result == null) {
-			Manager.instanca.doNotify("Can't connect to Facebook", new Color(150f, 0f, 0f, 237f) );
+			Manager.instanca.doNotify("Can't connect to Facebook", new Color(150f / 255f, 0f, 0f, 237f / 255f) );
 			return;
 		}
                       
 		// Some platforms return the empty string instead of null.
 		if (!String.IsNullOrEmpty(result.Error))
 		{
-			Manager.instanca.doNotify("ERROR: Can't connect to Facebook", new Color(150f, 0f, 0f, 237f) );
+			Manager.instanca.doNotify("ERROR: Can't connect to Facebook", new Color(150f / 255f, 0f, 0f, 237f / 255f) );
 		}
 		else if (!result.Cancelled)
 		{
 			if (!String.IsNullOrEmpty (result.RawResult))
 			{
-				Manager.instanca.doNotify("You've successfully shared Facebook post.", new Color(0f, 44f, 150f, 237f) );
+				Manager.instanca.doNotify("You've successfully shared Facebook post.", new Color(0f, 44f / 255f, 150f / 255f, 237f / 255f) );
 			} 
 			else 
 			{
-				Manager.instanca.doNotify("Error: Can't connect to Facebook. Empty Response.", new Color(150f, 0f, 0f, 237f) );	
+				Manager.instanca.doNotify("Error: Can't connect to Facebook. Empty Response.", new Color(150f / 255f, 0f, 0f, 237f / 255f) );	
 			}
 		}
 	}

@@ -70,6 +70,10 @@ public class RunTests
         Assert.True(BallAt.position.y > 1);
         Do("wait 2");
         Assert.Equal(2, JumpIcons);
+        // A tap let go before the car leaves the ground's reach costs a jump too.
+        BallAt.position = new Vector3(0, 0.6f, BallAt.position.z);
+        Do("hold Jump", "wait 0.04", "release Jump", "wait 2");
+        Assert.Equal(1, JumpIcons);
 
         Ball.jumps = 0;
         Do("wait 0.02");

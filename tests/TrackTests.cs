@@ -31,11 +31,12 @@ public class TrackTests
         Assert.False(Paved(3, 30));
         Assert.False(Paved(2, 24));
 
-        // Row 24 holds a bump at column 2; column 11 mirrors it across the curve.
-        Assert.Equal(0.4f, Height(2, 24) - Height(11, 24), 4);
-        Assert.Equal(Height(3, 23), Height(10, 23), 4);
-        // The wave is flat at the start; only the curvature lifts the edges.
-        Assert.Equal(1f - Mathf.Sin(3f / 13 * Mathf.PI), Height(3, 0), 4);
+        // Row 24 holds a bump at column 2; column 10 mirrors it across the curve.
+        Assert.Equal(0.4f, Height(2, 24) - Height(10, 24), 4);
+        Assert.Equal(Height(3, 23), Height(9, 23), 4);
+        // The wave is flat at the start; only the curvature lifts the edges, both by all of it.
+        Assert.Equal(1f - Mathf.Sin(3f / 12 * Mathf.PI), Height(3, 0), 4);
+        Assert.Equal(1f, Height(12, 0), 4);
         Assert.Equal(TrackMesh.vertices.Min(v => v.y), m.najnizatacka, 4);
         Assert.Equal(Height(12, 2), m.startBannerHeight, 4);
         Assert.Equal(Height(12, 100), m.finishBannerHeight, 4);

@@ -74,9 +74,11 @@ namespace GoogleMobileAds.Api
         }
     }
 
+    /// <summary>One use only, as in the SDK: once shown, it loads no other ad.</summary>
     public class InterstitialAd
     {
         private bool loaded;
+        private bool used;
 
         public event EventHandler<EventArgs> OnAdClosed;
 
@@ -86,7 +88,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            loaded = true;
+            loaded = !used;
         }
 
         public bool IsLoaded()
@@ -98,6 +100,7 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
+            used = true;
             Console.WriteLine("[ads] interstitial shown and closed");
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }

@@ -98,9 +98,9 @@ namespace UnityStandardAssets.Vehicles.Ball
 
             if (paused == false)
             {
+                jumpState = false;
                 if (jump == true)
                 {
-                    jumpState = false;
                     // A jump applies only if a 1 m ray downward hits something. The impulse is
                     // applied on every grounded call with jump set.
                     if (Physics.Raycast(this.transform.position, -Vector3.up, 1f))
@@ -120,8 +120,7 @@ namespace UnityStandardAssets.Vehicles.Ball
                             }
                         }
                 }
-                // The charge is taken on the first later call that has jump set while the ground
-                // ray misses, because jumpState only goes false there.
+                // The charge is taken on the first later call that applies no jump impulse.
                 if (jumpState == false && oduzimamoJump == true)
                 {
                     oduzimamoJump = false;

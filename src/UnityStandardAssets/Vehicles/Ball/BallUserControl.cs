@@ -170,6 +170,7 @@ namespace UnityStandardAssets.Vehicles.Ball
 				Manager.instanca.inicijalnaStoperica += 300;
 				Admanager.Instance.reward = false;
 			}
+			ball.SFXSound [7].Stop ();
 			ball.SFXSound [7].time = 0;
 			ball.m_recover = 0;
 			fireworks.SetActive (false);
