@@ -168,10 +168,8 @@ public class Admanager : MonoBehaviour
 
     private void HandleRewardBasedVideoRewarded(object sender, Reward e)
     {
-        string type = e.Type;
-        double amount = e.Amount;
         // Only a positive amount counts as rewarded.
-        if (amount > 0)
+        if (e.Amount > 0)
         {
             this.reward = true;
         }

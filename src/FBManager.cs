@@ -67,7 +67,6 @@ public class FBManager : MonoBehaviour
 		if( FB.IsInitialized)
 		{
 			if(FB.IsLoggedIn) {
-				AccessToken token = AccessToken.CurrentAccessToken;
 				return true;
 			} 
 			else 

@@ -329,8 +329,7 @@ public class MainMenu : MonoBehaviour {
 		PlayerPrefs.SetFloat ("ml",playerData.mileage);
 		PlayerPrefs.SetFloat ("musicVol",playerData.musicVol);
 		PlayerPrefs.SetFloat ("soundVol",playerData.soundVol);
-		int ius = playerData.tilt ? 1 : 0;
-		PlayerPrefs.SetInt ("tilt", ius);
+		PlayerPrefs.SetInt ("tilt", playerData.tilt ? 1 : 0);
 		PlayerPrefs.SetFloat ( "tiltsens", playerData.tiltSensitivity);
 		PlayerPrefs.Save();
 	}
@@ -346,8 +345,7 @@ public class MainMenu : MonoBehaviour {
 		playerData.mileage = PlayerPrefs.GetFloat("ml",0f);
 		playerData.musicVol = PlayerPrefs.GetFloat("musicVol",1f);
 		playerData.soundVol = PlayerPrefs.GetFloat("soundVol",1f);
-		int ius = PlayerPrefs.GetInt("tilt",0);
-		playerData.tilt = (ius==1);
+		playerData.tilt = PlayerPrefs.GetInt("tilt",0) == 1;
 		playerData.tiltSensitivity = PlayerPrefs.GetFloat("tiltsens",defaultSens);
 	}
 

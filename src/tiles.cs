@@ -36,7 +36,6 @@ public class tiles : MonoBehaviour {
         if (bindings!=null)
         {
 
-                Manager.instanca.meshLines = new string[1];
                 Manager.instanca.meshLines = bindings.text.Split('\n');
                 // The entry after the last newline is not counted, so a file without a final
                 // newline loses its last row.
@@ -355,13 +354,13 @@ public class tiles : MonoBehaviour {
                 {
                     // The cross-section is lowest mid-track and rises by up to curved toward the
                     // edges.
-                    pom = pom1 + curved * (1.0f - Mathf.Sin((float)x / (float)(xcount - 1) * Mathf.PI));
+                    pom = pom1 + curved * (1.0f - Mathf.Sin((float)x / (xcount - 1) * Mathf.PI));
                 }
                 else
                 {
                     // Mirror of the branch above: negated wave, with edges dropping below the
                     // middle.
-                    pom = - pom1 + curved * (Mathf.Sin((float)x / (float)(xcount - 1) * Mathf.PI)-1.0f);
+                    pom = - pom1 + curved * (Mathf.Sin((float)x / (xcount - 1) * Mathf.PI)-1.0f);
                 }
                 // Overwritten for every vertex in these rows, so the last value written is kept.
                 // The bump and jitter below are not included.

@@ -35,7 +35,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
         public double Amount;
     }
 
@@ -144,7 +143,7 @@ namespace GoogleMobileAds.Api
             Console.WriteLine("[ads] rewarded video watched");
             if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
             if (OnAdStarted != null) OnAdStarted(this, EventArgs.Empty);
-            if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 });
+            if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Amount = 1 });
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
     }

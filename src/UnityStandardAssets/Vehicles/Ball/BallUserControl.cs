@@ -316,7 +316,6 @@ namespace UnityStandardAssets.Vehicles.Ball
 
             // Speed in mph (1 m/s ≈ 2.237 mph).
             int spd = (int)(this.ball.m_Rigidbody.velocity.magnitude*2.237);
-            Vector3 tmp;
             // The needle turns by the change in speed, 0.75° per mph; going from 0 to 20 mph turns
             // it 15°.
             needleRT.transform.Rotate(Vector3.forward * ((spd - this.prevspd)*0.75f));
@@ -357,8 +356,7 @@ namespace UnityStandardAssets.Vehicles.Ball
 
 			if (!winner) {
 				float h = CrossPlatformInputManager.GetAxis ("Horizontal");
-				float v = 0f ;
-				v = CrossPlatformInputManager.GetAxis ("Vertical");
+				float v = CrossPlatformInputManager.GetAxis ("Vertical");
 				// With no vertical input the ball still drives forward.
 				if (v == 0) {
 					v = 1f;
@@ -416,11 +414,11 @@ namespace UnityStandardAssets.Vehicles.Ball
                             Manager.instanca.inGameMusic.volume = 0.3f;
                             ball.SFXSound[6].Play();
                             ball.m_Rigidbody.AddForce(Vector3.up * ball.m_JumpPower * 20f, ForceMode.Impulse);
-                            if (!((object)fireworks).Equals((object)null))
+                            if (fireworks != null)
                             {
                                 fireworks.SetActive(true);
                             }
-                            if (!((object)pausebutton).Equals((object)null))
+                            if (pausebutton != null)
                             {
                                 pausebutton.SetActive(false);
                             }
@@ -552,9 +550,6 @@ namespace UnityStandardAssets.Vehicles.Ball
                 }
             }
 
-
-             tmp = ball.transform.position;
-            tmp.y += 1.7f;
         }
 
 		public void ExtraTime(float time)
