@@ -103,7 +103,7 @@ namespace UnityStandardAssets.Vehicles.Ball
                 {
                     // A jump applies only if a 1 m ray downward hits something. The impulse is
                     // applied on every grounded call with jump set.
-                    if (Physics.Raycast(this.transform.position, -Vector3.up, 1f))
+                    if (Physics.Raycast(this.transform.position, -Vector3.up, k_GroundRayLength))
                         {
                             jumpState = true;
                             iskrice.Play();
