@@ -153,11 +153,11 @@ public class Admanager : MonoBehaviour
         // s, and StartujIgru then grants the extra time and clears the flag.
         if (this.reward)
         {
-            StartCoroutine(AwInit(1.5f));
+            StartCoroutine(RestartLevelAfter(1.5f));
         }
     }
 
-    IEnumerator AwInit(float delay)
+    IEnumerator RestartLevelAfter(float delay)
     {
        
 

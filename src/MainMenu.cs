@@ -252,7 +252,7 @@ public class MainMenu : MonoBehaviour {
 		pingAudio.Play();
 		optionsMenu.SetActive(false);
 		mainMenu.SetActive(true);
-		saveMileage();
+		saveSettings();
 	}
 
 	public void OnOptionsAdvancedClick()
@@ -306,23 +306,23 @@ public class MainMenu : MonoBehaviour {
 
 	void OnApplicationQuit()
     {
-		saveMileage();
+		saveSettings();
     }
 
 	/// <summary>
 	/// Unity passes true when the app gains focus, so this save runs at that point.
 	/// </summary>
-	void OnApplicationFocus(bool pauseStatus) {
-        if(pauseStatus) {
-			saveMileage();
+	void OnApplicationFocus(bool hasFocus) {
+        if(hasFocus) {
+			saveSettings();
         }
     }
 
 	/// <summary>
-	/// Saves every setting, not just mileage. The keys must match loadMileage, and tilt is stored
+	/// Saves every setting. The keys must match loadSettings, and tilt is stored
 	/// as 1 or 0.
 	/// </summary>
-	private void saveMileage()
+	private void saveSettings()
 	{
 		PlayerPrefs.SetInt("ctrllayout", playerData.ctrLayout);
 		PlayerPrefs.SetString ("name",playerData.playerName);
@@ -338,7 +338,7 @@ public class MainMenu : MonoBehaviour {
 	/// A fresh install gets layout 0, name "Player", mileage 0, full volume, tilt off and
 	/// sensitivity 50.
 	/// </summary>
-	private void loadMileage()
+	private void loadSettings()
 	{
 		playerData.ctrLayout = PlayerPrefs.GetInt("ctrllayout", 0);
 		playerData.playerName = PlayerPrefs.GetString("name","Player");
@@ -350,7 +350,7 @@ public class MainMenu : MonoBehaviour {
 	}
 
 	void Awake () {
-		loadMileage();
+		loadSettings();
 	}
 
 	void Start () {
@@ -408,7 +408,7 @@ public class MainMenu : MonoBehaviour {
 	public void playClickAsync(int level) {
 		pingAudio.Play ();
 		// Saved before leaving because the menu scene is about to be replaced.
-		saveMileage();
+		saveSettings();
 
 		introText.SetActive(false);
 		traka.SetActive(false);

@@ -57,7 +57,7 @@ namespace UnityStandardAssets.Vehicles.Ball
         private bool livesMatter;
         private float lastposition;
 		private bool GameOverState;
-        private float konstanta3;
+        private float trackCenterX;
 
 		/// <summary>
 		/// 0 lives means unlimited: losses only respawn, and the infinite icon is shown.
@@ -217,7 +217,7 @@ namespace UnityStandardAssets.Vehicles.Ball
 			// 0.000621371. For 1000 m at z = 0 that is about 0.617.
 			mtgkonstanta = Manager.instanca.trackLenght * Manager.instanca.trackStretch*0.000621371f-0.004349597f;
 
-			konstanta3 = Manager.instanca.trackWidth / 2 - 6f;
+			trackCenterX = Manager.instanca.trackWidth / 2 - 6f;
         }
 
 
@@ -580,10 +580,10 @@ namespace UnityStandardAssets.Vehicles.Ball
 				if (Manager.instanca.levelpackselected == 3) {
 					// On packs 3 and 7 the model banks by its x offset from centre; 2 m off gives
 					// 4.4° on pack 3.
-					autic.transform.Rotate (0, 0, (autic.transform.position.x - konstanta3) * 2.2f);
+					autic.transform.Rotate (0, 0, (autic.transform.position.x - trackCenterX) * 2.2f);
 				}
 				if (Manager.instanca.levelpackselected == 7) {
-					autic.transform.Rotate (0, 0, (autic.transform.position.x - konstanta3) * 1.5f);
+					autic.transform.Rotate (0, 0, (autic.transform.position.x - trackCenterX) * 1.5f);
 				}
 			} else {
 				autic.transform.rotation = Quaternion.identity;
