@@ -17,7 +17,6 @@ namespace UnityEngine
         private bool kinematic, grounded;
         public float mass = 1f, drag, angularDrag, maxAngularVelocity = 7f;
         public Vector3 velocity;
-        public Vector3 torque;
 
         /// <summary>Setting it true stops the body.</summary>
         public bool isKinematic
@@ -35,10 +34,9 @@ namespace UnityEngine
             velocity += force / mass * (mode == ForceMode.Impulse ? 1f : Time.deltaTime);
         }
 
-        /// <summary>Kept only: no spin is simulated.</summary>
+        /// <summary>Ignored: no spin is simulated.</summary>
         public void AddTorque(Vector3 t)
         {
-            torque = t;
         }
 
         internal void Step(float dt)
