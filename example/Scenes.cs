@@ -43,8 +43,7 @@ public static class Scenes
 
     static void Button(string name, GameObject parent, Action handler)
     {
-        Ui<Button>(name, parent);
-        wired[name] = handler;
+        Control<Button>(name, parent, handler);
     }
 
     static T Control<T>(string name, GameObject parent, Action handler) where T : Component
